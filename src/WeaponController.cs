@@ -15,12 +15,17 @@ public class WeaponController : MonoBehaviour
 
     public void WeaponFire()
     {
+        WeaponFire(player.transform.forward);
     }
     /// <summary>
     /// 玩家手动操纵，按照，射击方向开火
     /// </summary>
     public void WeaponFire(Vector3 direction)
     {
+        if (curWeapon != null)
+        {
+            curWeapon.FireOnce(direction);
+        }
     }
 
     public void WeaponStopFire()
