@@ -73,7 +73,7 @@ namespace UnityEngine
             }
             foreach (var b in Behaviours().Where(b => b.started).ToList())
             {
-                if (!b.destroyed && b.gameObject.activeInHierarchy) Send(b, "Update");
+                if (b.gameObject.activeInHierarchy) Send(b, "Update");
             }
             Physics.Step();
             foreach (var c in coroutines.ToList())

@@ -67,7 +67,7 @@ namespace UnityEngine
                 {
                     Collider a = colliders[i], b = colliders[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
-                    if (a.destroyed || b.destroyed || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy)
+                    if (!a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy)
                     {
                         overlaps.Remove((a, b));
                         continue;
@@ -85,7 +85,7 @@ namespace UnityEngine
         {
             foreach (var b in to.gameObject.components.OfType<MonoBehaviour>().ToList())
             {
-                if (to.gameObject.activeInHierarchy && !b.destroyed) Engine.Send(b, message, other);
+                if (to.gameObject.activeInHierarchy) Engine.Send(b, message, other);
             }
         }
 
