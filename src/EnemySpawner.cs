@@ -73,7 +73,7 @@ public class EnemySpawner : MonoBehaviour
             // With no prefabs or spawn points only the placed enemies take part.
             if (enemyList.Length != 0 && posList.Count > 0)
             {
-                StartCoroutine(SpawnOneWave());
+                StartCoroutine("SpawnOneWave");
                 
             }
         }
@@ -81,7 +81,7 @@ public class EnemySpawner : MonoBehaviour
     public void EndSpawn()
     {
         isBeginSpawn = false;
-        StopCoroutine(SpawnOneWave());
+        StopCoroutine("SpawnOneWave");
     }
     public void DestroyAllEnemy()
     {
@@ -106,7 +106,7 @@ public class EnemySpawner : MonoBehaviour
 
             // Each wave starts a fresh coroutine after the wait. The chain ends once spawnedNum
             // reaches enemyNum or isBeginSpawn is false.
-            StartCoroutine(SpawnOneWave());
+            StartCoroutine("SpawnOneWave");
         }
     }
 
@@ -131,8 +131,8 @@ public class EnemySpawner : MonoBehaviour
     public virtual void CheckAllEnemyDie()
     {
         // Both checks are needed because liveEnemy also empties between waves. Placed enemies are
-        // in liveEnemy but not in spawnedNum.
-        if(liveEnemy.Count == 0 && enemyNum == spawnedNum)
+        // in liveEnemy but not in spawnedNum; with no prefabs or spawn points no wave comes.
+        if(liveEnemy.Count == 0 && (enemyNum == spawnedNum || enemyList.Length == 0 || posList.Count == 0))
         {
             GameManager.Instance.GameWin();
         }

@@ -430,6 +430,8 @@ public class MelravanSdkUtils : MonoBehaviour
             module.OnDestroy();
         }
         modules.Clear();
+        AbsPushService.Android_Notification_Click_Callback -= NotificationClickCallback;
+        AbsPushService.Android_Push_Message_Arrive_Callback -= PushMessageArriveCallback;
 
         _instance = null;
     }

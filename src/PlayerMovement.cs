@@ -39,13 +39,13 @@ public class PlayerMovement : MonoBehaviour
     }
     public void FaceTo(GameObject target)
     {
-        StopCoroutine(FaceToCoroutine());
+        StopCoroutine("FaceToCoroutine");
         faceToTarget = target;
-        StartCoroutine(FaceToCoroutine());
+        StartCoroutine("FaceToCoroutine");
     }
     public void StopFaceTo()
     {
-        StopCoroutine(FaceToCoroutine());
+        StopCoroutine("FaceToCoroutine");
         faceToTarget = null;
     }
     IEnumerator FaceToCoroutine()

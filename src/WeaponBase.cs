@@ -109,6 +109,7 @@ public class WeaponBase : MonoBehaviour
             FireOnce(GetDirectionForFirePos(fireTarget));
             yield return new WaitForSeconds(timval / 2);
         }
+        isFiring = false;
     }
 
     /// <summary>

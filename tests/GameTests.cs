@@ -46,6 +46,7 @@ public class GameTests : Harness
         Near(Vector3.right, scene.player.transform.forward);
         Assert.True(scene.player.Animator.GetBool("isFire"));
         Assert.True(near.Health < 1000);
+        Assert.Equal(1, Coroutines(scene.player.PlayerMovement));
         near.TakeDamage(1000);
         Run(0.1f);
         Assert.Same(far.gameObject, scene.player.Seeker.NearestEnemy);
@@ -67,6 +68,22 @@ public class GameTests : Harness
         Assert.Single(Find<EffectController>("MuzzleEffect(Clone)"));
         Run(1f);
         Assert.Equal(4, Count("[sound] weaponSource_1 plays Rifle"));
+    }
+
+    [Fact]
+    public void RifleFiresAtANewTargetAfterItsTargetIsGone()
+    {
+        Quiet(p => { p.littleEnemySpeed = 0; p.littleEnemyHealth = 1000; });
+        scene.player.Seeker.gameObject.SetActive(false);
+        var gone = Place<Enemy>(scene.enemy, new Vector3(0, 0.5f, 6));
+        scene.player.FaceToAutoFire(gone.gameObject);
+        Run(0.3f);
+        Object.Destroy(gone.gameObject);
+        Run(0.5f);
+        var next = Place<Enemy>(scene.enemy, new Vector3(6, 0.5f, 0));
+        scene.player.FaceToAutoFire(next.gameObject);
+        Run(0.5f);
+        Assert.True(next.Health < 1000);
     }
 
     GameObject Weapon(int index) => scene.player.WeaponController.gunSocket.GetChild(index).gameObject;
@@ -265,6 +282,14 @@ public class GameTests : Harness
         Assert.Equal(0, Count("Win"));
         foreach (var e in scene.spawner.liveEnemy.ToArray()) e.GetComponent<Enemy>().TakeDamage(1000);
         Assert.Equal("125%", scene.percentageTextBackground.text);
+        Assert.Equal(1, Count("Win"));
+    }
+
+    [Fact]
+    public void SpawnerWithoutPrefabsWinsWhenThePlacedEnemiesAreDead()
+    {
+        Load(s => { s.parameter.rifleDamage = 0; s.spawner.enemyList = new GameObject[0]; });
+        foreach (var e in scene.spawner.liveEnemy.ToArray()) e.GetComponent<Enemy>().TakeDamage(1000);
         Assert.Equal(1, Count("Win"));
     }
 

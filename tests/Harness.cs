@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using ByteDance.Union;
 using UnityEngine;
 using Xunit;
@@ -76,6 +77,14 @@ public abstract class Harness : IDisposable
     protected int Count(string log) => logs.Count(l => l == log);
 
     protected static T[] Find<T>(string name) where T : Component => UnityEngine.Object.FindObjectsOfType<T>().Where(c => c.gameObject.name == name).ToArray();
+
+    /// <summary>How many coroutines the engine holds for a behaviour.</summary>
+    protected static int Coroutines(MonoBehaviour owner)
+    {
+        const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+        var held = (IEnumerable<Coroutine>)typeof(Engine).GetField("coroutines", flags).GetValue(null);
+        return held.Count(c => typeof(Coroutine).GetField("owner", flags).GetValue(c) == owner);
+    }
 
     protected static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.01f, $"expected {expected}, got {actual}");
 }

@@ -100,6 +100,25 @@ public class SdkTests : Harness
     }
 
     [Fact]
+    public void FullScreenAdIsRewardedOnlyWhenOneShows()
+    {
+        Sdk(s => s.Ads_FullScreen = false);
+        var module = new FullScreenAdManager();
+        var results = new List<(bool, bool)>();
+        module.ShowAd((rewarded, jumpLink) => results.Add((rewarded, jumpLink)));
+        module.OnInit();
+        try
+        {
+            module.ShowAd((rewarded, jumpLink) => results.Add((rewarded, jumpLink)));
+        }
+        finally
+        {
+            module.OnDestroy();
+        }
+        Assert.Equal(new List<(bool, bool)> { (false, false), (true, false) }, results);
+    }
+
+    [Fact]
     public void SplashAdShowsTheCachedAdAndReloads()
     {
         Sdk();

@@ -6,7 +6,7 @@ using UnityEngine;
 namespace Melravan.SDK
 {
     /// <summary>
-    /// Full-screen video ads; every close counts as rewarded, since there is no verify event.
+    /// Full-screen video ads; every shown ad counts as rewarded, since there is no verify event.
     /// </summary>
     public sealed class FullScreenAdManager : AdsBase
     {
@@ -75,9 +75,11 @@ namespace Melravan.SDK
             LightGameSDK.GetMediationAdService().LoadFullScreenVideoAd(lGMediationAdSlot);
         }
 
-        protected override void OnPreClose()
+        protected override void OnShow()
         {
-            // Marks rewarded just before OnClose reports, so callers always get true on close.
+            // Marks rewarded once the ad shows, so callers get true on its close; with no ad shown
+            // they get false.
+            base.OnShow();
             OnRewardVerify();
         }
 
