@@ -83,7 +83,8 @@ public abstract class Harness : IDisposable
     {
         const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
         var held = (IEnumerable<Coroutine>)typeof(Engine).GetField("coroutines", flags).GetValue(null);
-        return held.Count(c => ReferenceEquals(typeof(Coroutine).GetField("owner", flags).GetValue(c), owner));
+        var ownerField = typeof(Coroutine).GetField("owner", flags);
+        return held.Count(c => ReferenceEquals(ownerField.GetValue(c), owner));
     }
 
     protected static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.01f, $"expected {expected}, got {actual}");
