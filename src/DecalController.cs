@@ -53,7 +53,7 @@ public class DecalController : MonoBehaviour
             Color cl = sr.color;
             //设置图片的色彩值，我们在计算中仅仅取a这个值,可以调试图片的透明度
             //由剩余次数  /   一共有几次，得出本次的透明度
-            cl.a = ((float)(Fadetimes - curTimes)) / (float)Fadetimes;
+            cl.a = (float)(Fadetimes - curTimes) / Fadetimes;
             //将当前的颜色重新赋值
             sr.color = cl;
             //在此次渐变结束后+1,代表当前消失了多少次

@@ -141,7 +141,7 @@ public class EnemySpawner : MonoBehaviour
     {
         killenEnemyNum++;
         // Example: 5 kills of enemyNum 20 gives 0.25. Kills of placed enemies count too.
-        GameManager.Instance.SetPrecentage((float)killenEnemyNum / (float)enemyNum);
+        GameManager.Instance.SetPrecentage((float)killenEnemyNum / enemyNum);
         liveEnemy.Remove(enemy);
 
         CheckAllEnemyDie();
