@@ -175,10 +175,9 @@ public class MelravanSdkUtils : MonoBehaviour
         {
             return;
         }
-        string newFormat = format;
         // The caller's format is inserted as an argument, so its placeholders survive this wrap.
         // LogFormat then fills them from args.
-        UnityEngine.Debug.LogFormat(String.Format("<color={0}>{1}</color>", "#FF33FF", newFormat), args);
+        UnityEngine.Debug.LogFormat(String.Format("<color={0}>{1}</color>", "#FF33FF", format), args);
     }
 
     /////////////// 事件
