@@ -142,7 +142,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) => Engine.coroutines.ForEach(c => { if (c.owner == this && c.methodName == methodName) c.stopped = true; });
-        public void StopCoroutine(IEnumerator routine) => Engine.coroutines.ForEach(c => { if (c.owner == this && c.routine == routine) c.stopped = true; });
 
         public void Invoke(string methodName, float time)
         {
